@@ -293,6 +293,7 @@ public class ballMechanics : MonoBehaviour {
 			if(hitType != lastHit && score > 0){
 				bonus++;
 				GetComponent<ParticleSystem>().Play();
+				StartCoroutine(stopParticles());
 			}else{
 				bonus = 1;
 			}
