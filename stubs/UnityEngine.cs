@@ -385,18 +385,19 @@ namespace UnityEngine {
 				Transform t = body.transform;
 				t.position = t.position + body.velocity * dt;
 				Collider own = body.GetComponent<Collider>();
+				List<MonoBehaviour> scripts = body.gameObject.components.OfType<MonoBehaviour>().ToList();
 				foreach (Collider other in Components<Collider>()) {
 					if (other == own) continue;
 					if (!own.Overlaps(other)) {
 						body.touching.Remove(other);
 					}else if (other.isTrigger) {
-						foreach (MonoBehaviour b in body.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(b, "OnTriggerStay", other);
+						foreach (MonoBehaviour b in scripts) Send(b, "OnTriggerStay", other);
 					}else {
 						// stops on it
 						t.position = new Vector3(t.position.x, other.transform.position.y + (other.size.y + own.size.y) / 2, t.position.z);
 						body.velocity = Vector3.zero;
 						if (!body.touching.Add(other)) continue;
-						foreach (MonoBehaviour b in body.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(b, "OnCollisionEnter", new Collision { gameObject = other.gameObject });
+						foreach (MonoBehaviour b in scripts) Send(b, "OnCollisionEnter", new Collision { gameObject = other.gameObject });
 					}
 				}
 			}
