@@ -312,10 +312,11 @@ namespace UnityEngine {
 			public double at;
 		}
 		
-		// a new launch: saved preferences read again, the clock and input at zero
+		// a new launch: saved preferences read again, the clock, input and any pending load cleared
 		public static void Launch (string name) {
 			PlayerPrefs.prefs = null;
 			Input.touches = new Touch[0];
+			pending = null;
 			now = 0;
 			Time.time = 0;
 			Load(name);
