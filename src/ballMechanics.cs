@@ -92,7 +92,7 @@ public class ballMechanics : MonoBehaviour {
 						//up force
 						GetComponent<Rigidbody>().velocity = new Vector3(0f,reboundForce,0f);
 						//ball rotation
-						GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1));
+						GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1));
 						anim.SetTrigger("RKnee");
 						hitType = 1;
 						hits++;
@@ -126,7 +126,7 @@ public class ballMechanics : MonoBehaviour {
 							//up force
 							GetComponent<Rigidbody>().velocity = new Vector3(0f,reboundForce,0f);
 							//ball rotation
-							GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1));
+							GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1));
 							anim.SetTrigger("LKnee");
 							hitType = 2;
 							hits++;
@@ -156,7 +156,7 @@ public class ballMechanics : MonoBehaviour {
 							//up force
 							GetComponent<Rigidbody>().velocity = new Vector3(0f,reboundForce,0f);
 							//ball rotation
-							GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1));
+							GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1));
 							anim.SetTrigger("RFoot");
 							hitType = 3;
 							hits++;
@@ -186,7 +186,7 @@ public class ballMechanics : MonoBehaviour {
 							//up force
 							GetComponent<Rigidbody>().velocity = new Vector3(0f,reboundForce,0f);
 							//ball rotation
-							GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1),Random.Range(600,900)*Random.Range(-1,1));
+							GetComponent<Rigidbody>().angularVelocity = new Vector3(Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1),Random.Range(600,900)*(Random.Range(0,2)*2-1));
 							anim.SetTrigger("LFoot");
 							hitType = 4;
 							hits++;

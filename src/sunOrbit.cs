@@ -5,7 +5,7 @@ public class sunOrbit : MonoBehaviour {
 	public float sunSpeed = 1f;
 	
 	void Start () {
-		transform.rotation = new Quaternion(90f,-45,0,180);
+		transform.rotation = Quaternion.Euler(90f,-45,0);
 	}
 	
 	void Update () {

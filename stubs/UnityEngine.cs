@@ -80,7 +80,7 @@ namespace UnityEngine {
 		
 		// euler angles in degrees, about the object's own axes
 		public void Rotate (Vector3 eulers) {
-			rotation = rotation * Quaternion.Axis(eulers.y, 0, 1, 0) * Quaternion.Axis(eulers.x, 1, 0, 0) * Quaternion.Axis(eulers.z, 0, 0, 1);
+			rotation = rotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
 		}
 	}
 	
@@ -122,6 +122,11 @@ namespace UnityEngine {
 		internal static Quaternion Axis (float degrees, float x, float y, float z) {
 			float s = MathF.Sin(degrees * MathF.PI / 360f);
 			return new Quaternion(x * s, y * s, z * s, MathF.Cos(degrees * MathF.PI / 360f));
+		}
+		
+		// degrees about z, then x, then y
+		public static Quaternion Euler (float x, float y, float z) {
+			return Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1);
 		}
 		
 		// the rotation that turns +z onto forward with +y kept up, from its matrix (columns r, u, f)
